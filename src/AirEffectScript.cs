@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class AirEffectScript : MonoBehaviour
+{
+	public float speed;
+	Renderer Rmaterial;
+	void Start()
+	{
+		Rmaterial = GetComponent<Renderer>();
+		InvokeRepeating("StartMoving", 0.1f, 0.1f);
+	}
+
+	/// <summary>
+	/// Scrolls the vertical texture offset by speed every 0.1 seconds, whatever the frame rate.
+	/// </summary>
+	void StartMoving()
+	{
+		Vector2 offset = new Vector2(0, Rmaterial.material.mainTextureOffset.y + speed);
+		Rmaterial.material.mainTextureOffset = offset;
+	}
+}
