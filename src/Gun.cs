@@ -3,7 +3,7 @@ using UnityEngine;
 public class Gun : MonoBehaviour
 {
 	public bool isFiring;
-	public BulletScript bullet;
+	public EnemyBulletMover bullet;
 	public float bulletSpeed;
 	public float timeBetweenShots;
 	private float shotCounter;
@@ -25,7 +25,7 @@ public class Gun : MonoBehaviour
 			if (shotCounter <= 0)
 			{
 				shotCounter = timeBetweenShots;
-				BulletScript newBullet = Instantiate(bullet, firePoint.position, firePoint.rotation);
+				EnemyBulletMover newBullet = Instantiate(bullet, firePoint.position, firePoint.rotation);
 				newBullet.Speed = bulletSpeed;
 			}
 		}
