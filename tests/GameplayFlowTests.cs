@@ -28,4 +28,26 @@ public class GameplayFlowTests : GameTest
         Assert.False(gp.desDialog.activeSelf);
         Assert.Equal("Go", DialogText.text);
     }
+
+    [Fact]
+    public void DialogTriggerShowsItsLineForThePlayerOnlyAndSwitchesOff()
+    {
+        var level = OpenLevel(0);
+        Engine.Run(8f);
+        var garage = Find<DialogTriggerScript>();
+        garage.isMissionComplete = false;
+        var crate = Scenes.Make("Crate");
+        crate.AddComponent<Rigidbody>();
+        crate.AddComponent<SphereCollider>();
+        crate.transform.position = garage.transform.position;
+        Engine.Frame();
+        Assert.True(garage.gameObject.activeSelf);
+        Assert.False(GPHelperMethodsScript.Instance.desDialog.activeSelf);
+
+        level.player.transform.position = garage.transform.position;
+        Engine.Run(1f);
+        Assert.False(garage.gameObject.activeSelf);
+        Assert.True(GPHelperMethodsScript.Instance.desDialog.activeSelf);
+        Assert.StartsWith("Well done", DialogText.text);
+    }
 }

@@ -58,7 +58,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("GameObject") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -129,7 +128,7 @@ namespace UnityEngine
         internal virtual void Copied() { }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -140,7 +139,6 @@ namespace UnityEngine
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
         {
