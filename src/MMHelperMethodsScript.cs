@@ -31,6 +31,11 @@ public class MMHelperMethodsScript : MonoBehaviour {
     }
 
     public void ToSetMMNativeAd(bool toSet) {
+
+        foreach (var item in nativeAds) {
+
+            item.SetActive(toSet);
+        }
     }
 
     public void BtnRateUsOnClick() {
