@@ -160,7 +160,7 @@ public class GPHelperMethodsScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unlike ShowInGameScreen, this neither freezes time nor hides the dialog. Screen 1 here plays
+    /// Unlike ShowInGameScreen, this neither freezes time nor hides the dialog. Screen 3 here plays
     /// the win music.
     /// </summary>
     public IEnumerator ShowScreenWithDelay(int screenID,float time) {
@@ -171,7 +171,7 @@ public class GPHelperMethodsScript : MonoBehaviour {
 
             GPSoundManager.Instance.TriggerBG(2);
 
-        } else if (screenID==1) {
+        } else if (screenID==3) {
 
             GPSoundManager.Instance.TriggerBG(1);
         }

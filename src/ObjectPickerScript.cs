@@ -93,12 +93,7 @@ public class ObjectPickerScript : MonoBehaviour
                 }
                 else
                 {
-                    print("Des trigger!");
-                    GPHelperMethodsScript.Instance.ShowInGameDes(Des);
-                    if (isVO)
-                    {
-                        GPSoundManager.Instance.TriggerInGameVO(VOID);
-                    }
+                    ShowDesDialogWithVO();
                 }
                 PressedSuccessfully();
                 print("Done With Des");
@@ -108,6 +103,16 @@ public class ObjectPickerScript : MonoBehaviour
                 print("Done Without Des");
                 PressedSuccessfully();
             }
+        }
+    }
+
+    void ShowDesDialogWithVO()
+    {
+        print("Des trigger!");
+        GPHelperMethodsScript.Instance.ShowInGameDes(Des);
+        if (isVO)
+        {
+            GPSoundManager.Instance.TriggerInGameVO(VOID);
         }
     }
 

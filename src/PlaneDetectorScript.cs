@@ -22,7 +22,7 @@ public class MIssionFailedOnCollision : MonoBehaviour
         if (collision.gameObject.tag == "Player" && isOnce)
         {
             GPHelperMethodsScript.Instance.ShowInGameScreen(2);
-            isOnce = true;
+            isOnce = false;
         }
     }
 }
