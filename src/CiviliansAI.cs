@@ -64,11 +64,10 @@ public class CiviliansAI : MonoBehaviour
             {
                 if (other.name == path.GetChild(i).name)
                 {
-                    // At points.Length, counter wraps to 0 and target is left as it was.
+                    // At points.Length, counter wraps to 0, so the route starts again at point 0.
                     if (counter == points.Length)
                     {
                         counter = 0;
-                        return;
                     }
                     target = points[counter];
                 }
