@@ -25,6 +25,11 @@ public class TNT : MonoBehaviour
     void Start()
     {
         audioSource = GetComponent<AudioSource>();
+        // The target is the Player-tagged object, found as EnemyRobotShooter.AssignTarget finds it.
+        if (GameObject.FindGameObjectWithTag("Player") != null)
+        {
+            target = GameObject.FindGameObjectWithTag("Player").transform;
+        }
     }
 
     // Update is called once per frame
