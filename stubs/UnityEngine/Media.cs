@@ -24,7 +24,6 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetBool(string name, bool value) => bools[name] = value;
         public void SetTrigger(string name) => bools[name] = true;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
         public void SetFloat(string name, float value) => floats[name] = value;
         public void Play(string stateName) => state = stateName;
     }

@@ -40,7 +40,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.kept = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Copy(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Engine.Copy(original, position, rotation);
 
@@ -76,8 +75,6 @@ namespace UnityEngine
             active = value;
             Engine.Sync(this);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component, new()
         {
