@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -39,21 +38,18 @@ public static class Program
         var level = UnityEngine.Object.FindObjectOfType<LevelHandler>();
         Say("GamePlay reloaded with " + level.name + " active");
         Engine.Run(4f);
-        Say("Description: " + Dialog().text);
+        Say("Description: " + Scenes.DialogText.text);
         return 0;
     }
-
-    static TextMeshProUGUI Dialog()
-        => GPHelperMethodsScript.Instance.desDialog.GetComponentsInChildren<TextMeshProUGUI>(true)[0];
 
     static void PlayLevel()
     {
         var level = UnityEngine.Object.FindObjectOfType<LevelHandler>();
         Say("GamePlay: " + level.name + " active, player at " + level.player.transform.position);
         Engine.Run(2.5f);
-        Say("Description typing: \"" + Dialog().text + "\"");
+        Say("Description typing: \"" + Scenes.DialogText.text + "\"");
         Engine.Run(6f);
-        Say("Description: \"" + Dialog().text + "\", dialog open: " + GPHelperMethodsScript.Instance.desDialog.activeSelf);
+        Say("Description: \"" + Scenes.DialogText.text + "\", dialog open: " + GPHelperMethodsScript.Instance.desDialog.activeSelf);
 
         var garage = UnityEngine.Object.FindObjectOfType<DialogTriggerScript>();
         Say("Walk the player into " + garage.name);

@@ -23,6 +23,10 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>The text of GamePlay's description dialog.</summary>
+    public static TextMeshProUGUI DialogText
+        => GPHelperMethodsScript.Instance.desDialog.GetComponentsInChildren<TextMeshProUGUI>(true)[0];
+
     static AudioClip[] Clips(params string[] names) => System.Array.ConvertAll(names, n => new AudioClip(n));
 
     static void Consent()

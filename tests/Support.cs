@@ -41,8 +41,7 @@ public abstract class GameTest
 		return Find<LevelHandler>();
 	}
 
-	protected static TextMeshProUGUI DialogText
-		=> GPHelperMethodsScript.Instance.desDialog.GetComponentsInChildren<TextMeshProUGUI>(true)[0];
+	protected static TextMeshProUGUI DialogText => Scenes.DialogText;
 
 	/// <summary>Level 0 of the start's GamePlay scene, its description emptied so the dialog stays free.</summary>
 	protected static LevelHandler QuietLevel()
