@@ -35,10 +35,10 @@ public class AddExplotionEffectScript : MonoBehaviour
 			// object able to explode again.
 			isDie = true;
 			print(" Trigger Explosion:");
-				if (gameObject.GetComponent<Rigidbody>() != null)
+				if (hit.GetComponent<Rigidbody>() != null)
 				{
-			gameObject.GetComponent<Rigidbody>()
-						.AddExplosionForce(force, new Vector3(transform.forward.x + 6, transform.forward.y + 6, transform.forward.z + 70), radius, 3F);
+			hit.GetComponent<Rigidbody>()
+						.AddExplosionForce(force, new Vector3(transform.position.x + 6, transform.position.y + 6, transform.position.z + 70), radius, 3F);
 				}
 		}
 	}

@@ -134,7 +134,10 @@ public class EnemyFireGrounded1 : MonoBehaviour
 		else
 		{
 			// Once dead, the gun audio fades by 0.1 volume per second.
-			audioSource.volume -= 0.1f * Time.deltaTime;
+			if (audioSource)
+			{
+				audioSource.volume -= 0.1f * Time.deltaTime;
+			}
 		}
 	}
 
@@ -210,14 +213,17 @@ public class EnemyFireGrounded1 : MonoBehaviour
 			}
 
 			anime.SetBool("Shoot", true);
-			if (reLoad || hide || walk)
-			{
-				// Random.Range with ints excludes the upper bound, so animLength 3 yields 0, 1 or
-				// 2, one per branch below.
-				randomAnim = Random.Range(0, animLength);
-			}
-
-
+		}
+		if (reLoad || hide || walk)
+		{
+			// Random.Range with ints excludes the upper bound, so animLength 3 yields 0, 1 or
+			// 2, one per branch below.
+			randomAnim = Random.Range(0, animLength);
+		}
+		else
+		{
+			// With no pose to cycle, the soldier keeps shooting.
+			return;
 		}
 		//Reload
 		if (reLoad && randomAnim == 0)
@@ -229,6 +235,7 @@ public class EnemyFireGrounded1 : MonoBehaviour
 		else if ((randomAnim == 0) && (!reLoad))
 		{
 			StartAnimation();
+			return;
 		}
 
 		//Run----------------Hide
@@ -240,6 +247,7 @@ public class EnemyFireGrounded1 : MonoBehaviour
 		else if ((randomAnim == 1) && (!hide))
 		{
 			StartAnimation();
+			return;
 		}
 		//Walk------------------
 		if (walk && randomAnim == 2)

@@ -39,12 +39,13 @@ public class EnemyFireGroundedRobot : MonoBehaviour
 		print("Reducing Health:");
 		if (!dead)
 		{
-			// Being hit alerts the robot: with no target it switches to attack mode; with a
-			// target, its trigger sphere widens to radius 100.
+			// Being hit alerts the robot: with no target it looks for the player and, finding one,
+			// switches to attack mode; with a target, its trigger sphere widens to radius 100.
 			if (eRS.playerTarget == null)
 			{
 				print("A");
-				eRS.isTarget = true;
+				eRS.AssignTarget();
+				eRS.isTarget = eRS.playerTarget != null;
 			}
 			else
 			{

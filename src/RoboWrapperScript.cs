@@ -239,6 +239,7 @@ public class RoboWrapperScript : MonoBehaviour
                 toSetFalseObj.gameObject.SetActive(true);
             }
         }
+        AssignTargetToEnemies();
         planeTransformationAnim.SetActive(false);
     }
 

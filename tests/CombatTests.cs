@@ -40,7 +40,7 @@ public class CombatTests : GameTest
 			Assert.True(form[1].activeSelf && !clip.activeSelf);
 			Assert.Equal(agent.position, form[1].transform.position);
 			if (trigger == "isCar") Assert.Same(form[1].transform, map.playerTransform);
-			if (trigger != "isPlane") Assert.NotNull(enemy.playerTarget);
+			Assert.NotNull(enemy.playerTarget);
 			form[1].transform.position = new Vector3(9, 0, 9);
 			click();
 			Assert.True(clip.GetComponent<Animator>().GetBool("isRobo"));
@@ -68,8 +68,8 @@ public class CombatTests : GameTest
 	[Fact]
 	public void ExplodeSwitchesOffAndPushesVehiclesInRadiusOnce()
 	{
-		var robot = New<RoboWrapperScript>("Robot");
-		GameObject near = Car("Near", new Vector3(0, 0, 3)), far = Car("Far", new Vector3(0, 0, 30));
+		var robot = New<RoboWrapperScript>("Robot", new Vector3(500, 0, 0));
+		GameObject near = Car("Near", new Vector3(500, 0, 3)), far = Car("Far", new Vector3(500, 0, 30));
 		robot.Explode();
 		Assert.False(near.GetComponent<VehicleControl>().enabled);
 		Assert.False(near.GetComponent<DestroyGameObject>().enabled);
@@ -115,8 +115,11 @@ public class CombatTests : GameTest
 		var level = QuietLevel();
 		level.enemyCounter = 2;
 		var robot = Robot(new Vector3(0, 0, 100));
+		robot.GetComponent<EnemyRobotShooter>().playerTarget = null;
 		robot.ReduceEnemyHealth(40);
 		Assert.Equal(60, robot.healthSlider.value);
+		Engine.Run(3.1f);
+		Assert.DoesNotContain("Error", log.ToString());
 		robot.parachuteDrop = true;
 		robot.ReduceEnemyHealth(60);
 		Assert.True(robot.dead && !robot.mainCanvas.activeSelf);
@@ -154,17 +157,28 @@ public class CombatTests : GameTest
 		soldier.Slider = New<UnityEngine.UI.Slider>("Bar");
 		soldier.blast = Prefab("Blast");
 		soldier.ragdollDummy = Prefab("Ragdoll").transform;
-		soldier.animLength = 2;
-		soldier.reLoad = soldier.hide = true;
-		soldier.reloadingTime = soldier.hideTime = 1;
+		soldier.animLength = 3;
+		soldier.hideTime = soldier.walkTime = 1;
 		Engine.Run(0.5f);
 		Assert.True(animator.GetBool("Shoot") && Count("Bullet") > 0);
 		Assert.Equal("Rifle", soldier.GetComponent<AudioSource>().oneShots.First().name);
-		Engine.Run(1f);
-		Assert.True(animator.GetBool("Reload") || animator.GetBool("Hide"));
 		player.transform.position = new Vector3(0, 0, 100);
 		Engine.Frame();
 		Assert.False(animator.GetBool("Shoot"));
+
+		// Each pose clears the other, so a single cycle never holds both.
+		soldier.hide = soldier.walk = true;
+		player.transform.position = new Vector3(0, 0, -20);
+		bool hid = false, walked = false;
+		for (int i = 0; i < 1500; i++, Engine.Frame())
+		{
+			hid |= animator.GetBool("Hide");
+			walked |= animator.GetBool("Walk");
+			Assert.False(animator.GetBool("Hide") && animator.GetBool("Walk"));
+		}
+		Assert.True(hid && walked);
+		player.transform.position = new Vector3(0, 0, 100);
+		Engine.Frame();
 
 		soldier.ReduceEnemy(50);
 		soldier.ReduceEnemy(10);
