@@ -177,8 +177,6 @@ public class CombatTests : GameTest
 			Assert.False(animator.GetBool("Hide") && animator.GetBool("Walk"));
 		}
 		Assert.True(hid && walked);
-		player.transform.position = new Vector3(0, 0, 100);
-		Engine.Frame();
 
 		soldier.ReduceEnemy(50);
 		soldier.ReduceEnemy(10);
