@@ -103,7 +103,7 @@ public class AirStrike : MonoBehaviour
         {
             target.GetComponent<AudioSource>().enabled = false;
         }
-        GameObject blasted = Instantiate(blast, target.position, target.rotation) as GameObject;
+        GameObject blasted = Instantiate(blast, target.position, target.rotation);
         Destroy(blasted, 2f);
     }
 }

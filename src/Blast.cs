@@ -40,7 +40,7 @@ public class Blast : MonoBehaviour
         Destroy(gameObject);
        
         // Removes the whole hierarchy of the hit object, not just the part that was struck.
-        Destroy((vehicleDestory.transform.root).gameObject); 
+        Destroy(vehicleDestory.transform.root.gameObject); 
         GPSoundManager.Instance.TriggerExplosionSFX();
 
     }

@@ -178,7 +178,7 @@ public class EnemyFireGrounded1 : MonoBehaviour
 			}
 			if (blast)
 			{
-				GameObject tempBlast = Instantiate(blast, transform.position, transform.rotation) as GameObject;
+				GameObject tempBlast = Instantiate(blast, transform.position, transform.rotation);
 				Destroy(tempBlast, 1f);
 			}
 

@@ -295,7 +295,7 @@ public class EnemyRobotShooter : MonoBehaviour
 	{
 		if (!eFG.dead)
 		{
-			GameObject orb = (GameObject)Instantiate(bulletParticle, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
+			GameObject orb = Instantiate(bulletParticle, bulletSpawnPoint.position, bulletSpawnPoint.rotation);
 			// Each shot lowers the player's health by 0.01 straight away, whether or not the
 			// particle reaches them.
 			GPHelperMethodsScript.Instance.ReductHealth(0.01f);

@@ -150,7 +150,7 @@ public class GPHelperMethodsScript : MonoBehaviour {
 
             desDialog.SetActive(true);
             // Expects the text at child 0 of child 0 of the dialog.
-            StartCoroutine(Typer(des,desDialog.transform.GetChild(0).transform.GetChild(0).GetComponent<TextMeshProUGUI>()));
+            StartCoroutine(Typer(des,desDialog.transform.GetChild(0).GetChild(0).GetComponent<TextMeshProUGUI>()));
         }
     }
 
@@ -224,7 +224,7 @@ public class GPHelperMethodsScript : MonoBehaviour {
 
         // Child 1 is revealed only after the full text is typed; the dialog then closes 3 seconds
         // later.
-        desDialog.transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(true);
+        desDialog.transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
         Invoke("DesDisabler",3f);
     }
 

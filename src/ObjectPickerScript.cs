@@ -24,7 +24,7 @@ public class ObjectPickerScript : MonoBehaviour
 	private void Awake()
 	{
         // The fill image must be the first child of the button's first child.
-        loading = btnObjectPicker.transform.GetChild(0).transform.GetChild(0).GetComponent<Image>();
+        loading = btnObjectPicker.transform.GetChild(0).GetChild(0).GetComponent<Image>();
     }
 
 

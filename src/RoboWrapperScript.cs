@@ -98,7 +98,7 @@ public class RoboWrapperScript : MonoBehaviour
         GameObject MiniMap = GameObject.FindGameObjectWithTag("MiniMap");
         if (MiniMap != null)
         {
-            MiniMap.GetComponent<MapCanvasController>().playerTransform = newPlayerTransform.transform;
+            MiniMap.GetComponent<MapCanvasController>().playerTransform = newPlayerTransform;
         }
         // Enemies pick their target again after every swap because the visible body has changed.
         AssignTargetToEnemies();

@@ -61,7 +61,7 @@ public class TNT : MonoBehaviour
             dead = true;
             GetComponent<BoxCollider>().enabled = false;
 
-            GameObject blasted = Instantiate(blast, transform.position, target.rotation) as GameObject;
+            GameObject blasted = Instantiate(blast, transform.position, target.rotation);
 
             // humVee must be non-kinematic to take the force; it gets 0.002 of the power, so 50000
             // becomes 100.
@@ -112,7 +112,7 @@ public class TNT : MonoBehaviour
     public void BlastPlayer()
     {
         target.GetComponent<AudioSource>().enabled = false;
-        GameObject blasted = Instantiate(blast, target.position, target.rotation) as GameObject;
+        GameObject blasted = Instantiate(blast, target.position, target.rotation);
         Destroy(blasted, 2f);
     }
 
@@ -125,7 +125,7 @@ public class TNT : MonoBehaviour
         dead = true;
         GetComponent<BoxCollider>().enabled = false;
 
-        GameObject blasted = Instantiate(blast, transform.position, target.rotation) as GameObject;
+        GameObject blasted = Instantiate(blast, transform.position, target.rotation);
         foreach (Rigidbody child in gameObject.GetComponentsInChildren<Rigidbody>())
         {
             child.isKinematic = false;
