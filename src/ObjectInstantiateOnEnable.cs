@@ -20,6 +20,6 @@ public class ObjectInstantiateOnEnable : MonoBehaviour {
 
         // Position and rotation are read when the delay ends, not when the object was enabled.
         yield return new WaitForSeconds(time);
-        GameObject tempObj = Instantiate(obj,transform.position,transform.rotation);
+        Instantiate(obj,transform.position,transform.rotation);
     }
 }

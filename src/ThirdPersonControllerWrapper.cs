@@ -43,8 +43,7 @@ public class ThirdPersonControllerWrapper : MonoBehaviour
     IEnumerator JumpEffect()
     {
         yield return null;
-        var multiplier = 1f;
-        float r = 10 * multiplier;
+        float r = 10;
         var cols = Physics.OverlapSphere(transform.position, r);
         var rigidbodies = new List<Rigidbody>();
         foreach (var col in cols)
@@ -58,7 +57,7 @@ public class ThirdPersonControllerWrapper : MonoBehaviour
         {
             // VelocityChange ignores mass, so the speed change is 5 at the centre and falls to 0
             // at radius 10.
-            rb.AddExplosionForce(explosionForce * multiplier, transform.position, r, 1.0f * multiplier, ForceMode.VelocityChange);
+            rb.AddExplosionForce(explosionForce, transform.position, r, 1.0f, ForceMode.VelocityChange);
         }
     }
 }
