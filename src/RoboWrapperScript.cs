@@ -70,9 +70,9 @@ public class RoboWrapperScript : MonoBehaviour
         {
             print("Trigger_Car");
 
-            foreach (GameObject toSetFalseObj in isCarObj)
+            foreach (GameObject toSetTrueObj in isCarObj)
             {
-                toSetFalseObj.gameObject.SetActive(true);
+                toSetTrueObj.SetActive(true);
             }
             newPlayerTransform = isCarObj[1].transform;
             isCarObj[1].transform.position = new Vector3(roboAgent.transform.position.x, isCarObj[1].transform.position.y, roboAgent.transform.position.z);
@@ -83,9 +83,9 @@ public class RoboWrapperScript : MonoBehaviour
         else
         {
             print("Trigger_Robot");
-            foreach (GameObject toSetFalseObj in isRoboObj)
+            foreach (GameObject toSetTrueObj in isRoboObj)
             {
-                toSetFalseObj.gameObject.SetActive(true);
+                toSetTrueObj.SetActive(true);
             }
             roboAgent.transform.position = new Vector3(isCarObj[1].transform.position.x, isCarObj[1].transform.position.y, isCarObj[1].transform.position.z);
             roboAgent.transform.eulerAngles = new Vector3(isCarObj[1].transform.eulerAngles.x, isCarObj[1].transform.eulerAngles.y, isCarObj[1].transform.eulerAngles.z);
@@ -149,9 +149,9 @@ public class RoboWrapperScript : MonoBehaviour
         {
             print("Trigger_Tank");
 
-            foreach (GameObject toSetFalseObj in isTankObj)
+            foreach (GameObject toSetTrueObj in isTankObj)
             {
-                toSetFalseObj.gameObject.SetActive(true);
+                toSetTrueObj.SetActive(true);
             }
             // The tank takes the robot's full position, height included, unlike the car.
             isTankObj[1].transform.position = new Vector3(roboAgent.transform.position.x, roboAgent.transform.position.y, roboAgent.transform.position.z);
@@ -160,9 +160,9 @@ public class RoboWrapperScript : MonoBehaviour
         else
         {
             print("Trigger_Robot");
-            foreach (GameObject toSetFalseObj in isRoboObj)
+            foreach (GameObject toSetTrueObj in isRoboObj)
             {
-                toSetFalseObj.gameObject.SetActive(true);
+                toSetTrueObj.SetActive(true);
             }
             roboAgent.transform.position = new Vector3(isTankObj[1].transform.position.x, isTankObj[1].transform.position.y, isTankObj[1].transform.position.z);
             roboAgent.transform.eulerAngles = new Vector3(isTankObj[1].transform.eulerAngles.x, isTankObj[1].transform.eulerAngles.y, isTankObj[1].transform.eulerAngles.z);
@@ -224,9 +224,9 @@ public class RoboWrapperScript : MonoBehaviour
         {
             print("Trigger_PLane");
 
-            foreach (GameObject toSetFalseObj in isPlaneObj)
+            foreach (GameObject toSetTrueObj in isPlaneObj)
             {
-                toSetFalseObj.gameObject.SetActive(true);
+                toSetTrueObj.SetActive(true);
             }
             isPlaneObj[1].transform.position = new Vector3(roboAgent.transform.position.x, roboAgent.transform.position.y, roboAgent.transform.position.z);
             isPlaneObj[1].transform.eulerAngles = new Vector3(roboAgent.transform.eulerAngles.x, roboAgent.transform.eulerAngles.y, roboAgent.transform.eulerAngles.z);
@@ -234,9 +234,9 @@ public class RoboWrapperScript : MonoBehaviour
         else
         {
             print("Trigger_Robot");
-            foreach (GameObject toSetFalseObj in isRoboObj)
+            foreach (GameObject toSetTrueObj in isRoboObj)
             {
-                toSetFalseObj.gameObject.SetActive(true);
+                toSetTrueObj.SetActive(true);
             }
         }
         AssignTargetToEnemies();
