@@ -41,7 +41,7 @@ public class ObjectPickerScript : MonoBehaviour
     }
 
 
-    void SetDirection()
+    void FillLoading()
     {
 
         // The step is 1/fillingSpeed per second, so with 3 a full hold takes about 3 seconds.
@@ -122,7 +122,7 @@ public class ObjectPickerScript : MonoBehaviour
         // isDone stops any more progress even while the button stays held.
         if (pressing && !isDone)
         {
-            SetDirection();
+            FillLoading();
         }
     }
 

@@ -65,7 +65,7 @@ public class TaskProgressionController : MonoBehaviour
                     door.GetComponent<Animator>().enabled = true;
                 }
                 // Completion deactivates the zone, so the bar cannot empty again.
-                temp();
+                CompleteTask();
 			}
 		}
 	}
@@ -85,7 +85,7 @@ public class TaskProgressionController : MonoBehaviour
         }
 	}
 
-    void temp()
+    void CompleteTask()
     {
         ProgressionBar.gameObject.SetActive(false);
         Destroy(GetComponent<MapMarker>());
