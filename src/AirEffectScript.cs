@@ -3,10 +3,10 @@ using UnityEngine;
 public class AirEffectScript : MonoBehaviour
 {
 	public float speed;
-	Renderer Rmaterial;
+	Renderer myRenderer;
 	void Start()
 	{
-		Rmaterial = GetComponent<Renderer>();
+		myRenderer = GetComponent<Renderer>();
 		InvokeRepeating("StartMoving", 0.1f, 0.1f);
 	}
 
@@ -15,7 +15,7 @@ public class AirEffectScript : MonoBehaviour
 	/// </summary>
 	void StartMoving()
 	{
-		Vector2 offset = new Vector2(0, Rmaterial.material.mainTextureOffset.y + speed);
-		Rmaterial.material.mainTextureOffset = offset;
+		Vector2 offset = new Vector2(0, myRenderer.material.mainTextureOffset.y + speed);
+		myRenderer.material.mainTextureOffset = offset;
 	}
 }

@@ -168,8 +168,8 @@ public class EnemyFireGrounded1 : MonoBehaviour
 			// The first child is hidden and a ragdoll copy is spawned in its place, removed after
 			// 5 seconds.
 			transform.GetChild(0).gameObject.SetActive(false);
-			Transform tempI = Instantiate(ragdollDummy, transform.position, transform.rotation);
-			Destroy(tempI.gameObject, 5f);
+			Transform ragdoll = Instantiate(ragdollDummy, transform.position, transform.rotation);
+			Destroy(ragdoll.gameObject, 5f);
 
 			if (anime)
 			{

@@ -97,33 +97,33 @@ public class GPHelperMethodsScript : MonoBehaviour {
     /// <summary>
     /// Screen indices: 1 pause, 2 failed, 3 complete. Gameplay freezes for all of them.
     /// </summary>
-    public void ShowInGameScreen(int ToGet) {
+    public void ShowInGameScreen(int screenID) {
 
         Time.timeScale=0.0f;
 
-        if (ToGet==2) {
+        if (screenID==2) {
 
             // BGS index 2 backs the failed screen and 1 the complete screen; both are set to not
             // loop.
             GPSoundManager.Instance.TriggerBG(2);
 
-        } else if (ToGet==3) {
+        } else if (screenID==3) {
 
             GPSoundManager.Instance.TriggerBG(1);
         }
 
         desDialog.SetActive(false);
-        screens[ToGet].SetActive(true);
+        screens[screenID].SetActive(true);
 
-        if (ToGet==1) {
+        if (screenID==1) {
 
             ToSetPauseNativeAd(true);
 
-        } else if (ToGet==2) {
+        } else if (screenID==2) {
 
             ToSetFailedNativeAd(true);
 
-        } else if (ToGet==3) {
+        } else if (screenID==3) {
 
             ToSetWinNativeAd(true);
         }
