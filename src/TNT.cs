@@ -26,9 +26,10 @@ public class TNT : MonoBehaviour
     {
         audioSource = GetComponent<AudioSource>();
         // The target is the Player-tagged object, found as EnemyRobotShooter.AssignTarget finds it.
-        if (GameObject.FindGameObjectWithTag("Player") != null)
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        if (player != null)
         {
-            target = GameObject.FindGameObjectWithTag("Player").transform;
+            target = player.transform;
         }
     }
 
