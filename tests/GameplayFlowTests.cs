@@ -521,13 +521,3 @@ public class GameplayFlowTests : GameTest
 		Assert.True(civilian.activeSelf);
 	}
 }
-
-static class Wiring
-{
-	/// <summary>Sets fields on a component in one expression, as a scene file would.</summary>
-	public static T With<T>(this T component, System.Action<T> setup)
-	{
-		setup(component);
-		return component;
-	}
-}

@@ -115,3 +115,13 @@ public abstract class GameTest
 		return robot;
 	}
 }
+
+static class Wiring
+{
+	/// <summary>Sets fields on a component in one expression, as a scene file would.</summary>
+	public static T With<T>(this T component, System.Action<T> setup)
+	{
+		setup(component);
+		return component;
+	}
+}
