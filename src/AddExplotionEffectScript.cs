@@ -35,9 +35,9 @@ public class AddExplotionEffectScript : MonoBehaviour
 			// object able to explode again.
 			isDie = true;
 			print(" Trigger Explosion:");
-				if (hit.GetComponent<Rigidbody>() != null)
+				if (hit.attachedRigidbody != null)
 				{
-			hit.GetComponent<Rigidbody>()
+			hit.attachedRigidbody
 						.AddExplosionForce(force, new Vector3(transform.position.x + 6, transform.position.y + 6, transform.position.z + 70), radius, 3F);
 				}
 		}

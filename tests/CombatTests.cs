@@ -55,7 +55,7 @@ public class CombatTests : GameTest
 	{
 		var car = new GameObject(name) { tag = "Vehicle" };
 		car.transform.position = at;
-		car.AddComponent<BoxCollider>();
+		New<BoxCollider>("Body", at, car.transform).tag = "Vehicle";
 		car.AddComponent<Rigidbody>();
 		car.AddComponent<VehicleControl>();
 		car.AddComponent<AIVehicle>();
